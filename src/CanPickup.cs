@@ -18,6 +18,8 @@ public class CanPickup : MonoBehaviour
 	void Start ()
 	{
 		ispick = false;
+		Basket = GameObject.Find("Basket");
+		originalColor = Basket.renderer.material.color;
 	}
 	
 	// Update is called once per frame
@@ -25,6 +27,7 @@ public class CanPickup : MonoBehaviour
 	{
 		if(canIndicate)
 		{
+			Basket.GetComponent<TweenColor>().enabled = true;
 		}
 	}
 
@@ -65,5 +68,6 @@ public class CanPickup : MonoBehaviour
 	IEnumerator changeBool()
 	{
 		yield return new WaitForSeconds(0.1f);
+		ispick = false;
 	}
 }
