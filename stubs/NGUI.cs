@@ -11,7 +11,7 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public float duration = 1;
-	public float elapsed;
+	protected float elapsed;
 
 	protected void Update()
 	{

@@ -179,17 +179,16 @@ namespace UnityEngine
 		public static void DeleteAll()
 		{
 			Prefs.Clear();
-			Set(null, null);
+			Save();
 		}
 
 		static void Set(string key, string value)
 		{
-			if (key != null)
-			{
-				Prefs[key] = value;
-			}
-			File.WriteAllLines(file, Prefs.Select(pair => pair.Key + "=" + pair.Value));
+			Prefs[key] = value;
+			Save();
 		}
+
+		static void Save() => File.WriteAllLines(file, Prefs.Select(pair => pair.Key + "=" + pair.Value));
 	}
 
 	public enum KeyCode { A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
@@ -207,14 +206,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			if (obj is Component component)
-			{
-				component.gameObject.components.Remove(component);
-			}
-			else
-			{
-				Engine.objects.Remove((GameObject)obj);
-			}
+			Component component = (Component)obj;
+			component.gameObject.components.Remove(component);
 		}
 	}
 
