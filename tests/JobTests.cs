@@ -63,7 +63,6 @@ public class JobTests
 	[Fact]
 	public void LoadParticularLevelShowsTheSplashThenLoads()
 	{
-		Play(0);
 		Time.timeScale = 0;
 		Play(0, "tap MainMenu LoadParticularLevel 3", "wait 0.9");
 		GameObject splash = Object("LoadingSplash");
@@ -198,7 +197,6 @@ public class JobTests
 	[Fact]
 	public void NextRestartAndMenuLoadTheirScenes()
 	{
-		Play(5);
 		foreach ((string method, int level) in new[] { ("RestartRetry", 5), ("LoadNextLevel", 6), ("LoadNextLevel", 0) })
 		{
 			Play(level == 0 ? 6 : 5, "tap UIController " + method, "wait 0.02");
