@@ -9,11 +9,10 @@ public class CameraEffects : MonoBehaviour
 
 	void Start()
 	{
-
+		originalPos = transform.localPosition;
 	}
 	void Update()
 	{
-		originalPos = transform.position;
 		if (shake > 0)
 		{
 			transform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;

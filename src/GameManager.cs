@@ -70,6 +70,7 @@ public class GameManager : MonoBehaviour
 
     public IEnumerator LevelComplete()
     {
+        allowTimer = false;
         yield return new WaitForSeconds(3);
         isParked = true;
         GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioListener>().enabled = false;

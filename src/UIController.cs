@@ -141,6 +141,7 @@ public class UIController : MonoBehaviour {
 		if(Time.timeScale==1)
 		{
 			Time.timeScale = 0;
+			soundtemp = PlayerPrefs.GetInt("Sound");
 			UI_InGame.SetActive(false);
 			UI_PausePanel.SetActive(true);
 			UI_PauseButton.SetActive(false);
@@ -189,7 +190,10 @@ public class UIController : MonoBehaviour {
 		UI_PauseButton.SetActive(false);
 		UI_LevelCompletePanel.SetActive(true);
 		TweenScale.Begin(UI_LevelCompletePanel, 1f, new Vector3(1f, 1f, 1f)).method = UITweener.Method.BounceIn;
-		PlayerPrefs.SetInt("LevelsUnlocked", Application.loadedLevel + 1);
+		if(Application.loadedLevel + 1 > PlayerPrefs.GetInt("LevelsUnlocked"))
+		{
+			PlayerPrefs.SetInt("LevelsUnlocked", Application.loadedLevel + 1);
+		}
 		Time.timeScale = 0;
 		// ended is reset in Awake, so the video ad plays at most once per scene load, whether the
 		// level is won or lost.

@@ -114,6 +114,8 @@ public class JobTests
 		PlayerPrefs.SetFloat("TempTimer", 30);
 		Play(11, "wait 0.1");
 		Assert.InRange(Get<GameManager>("GameManager").Level_clockTime, 29.8f, 29.9f);
+		Play(6, ToTheSchool.Concat(new[] { "set GameManager Level_clockTime 1.5", "wait 4" }).ToArray());
+		Assert.True(Active("LevelCompletePanel") && !Active("LevelFailedPanel"));
 	}
 
 	[Fact]
@@ -168,6 +170,9 @@ public class JobTests
 		Program.Run("wait 1");
 		Assert.Equal(1, Object("LevelCompletePanel").transform.localScale.x);
 		Assert.Equal(1, Get<UnityAdsVideo>("UnityAds").videosShown);
+		PlayerPrefs.SetInt("LevelsUnlocked", 6);
+		Program.Run("tap UIController LevelComplete");
+		Assert.Equal(6, PlayerPrefs.GetInt("LevelsUnlocked"));
 	}
 
 	[Fact]
@@ -183,6 +188,7 @@ public class JobTests
 	[Fact]
 	public void PauseAndResume()
 	{
+		PlayerPrefs.SetInt("Sound", 1);
 		Play(1, "tap UIController Gear_Drive", "tap UIController HitGasDown", "tap UIController PauseGame", "tap UIController PauseGame", "wait 1");
 		Assert.Equal(0, Object("Bus").transform.position.z);
 		Assert.True(Active("PausePanel") && !Active("InGame") && !Active("PauseButton") && !Active("HeliControls"));
@@ -191,7 +197,7 @@ public class JobTests
 		Program.Run("tap UIController ResumeGame");
 		Assert.True(!Active("PausePanel") && Active("InGame") && Active("PauseButton") && Active("HeliControls"));
 		Assert.True(Get<AudioSource>("HeliSound").enabled);
-		Assert.Equal(1, Time.timeScale);
+		Assert.Equal((1f, 1), (Time.timeScale, PlayerPrefs.GetInt("Sound")));
 	}
 
 	[Fact]
@@ -252,7 +258,7 @@ public class JobTests
 		Assert.InRange(CameraEffects.shake, 0.45f, 0.55f);
 		Assert.NotEqual(Vector3.zero, Object("MainCamera").transform.position);
 		Program.Run("wait 0.6");
-		Assert.Equal(0, CameraEffects.shake);
+		Assert.Equal((0f, Vector3.zero), (CameraEffects.shake, Object("MainCamera").transform.position));
 	}
 
 	[Fact]
