@@ -8,8 +8,7 @@ public class GameManager : MonoBehaviour
     public GameObject UIController;
     public Vector3 SpawnPosition;
     public float SpawnAngle;
-    public GameObject[]
-        Vehicles;
+    public GameObject[] Vehicles;
     public bool isParked;
     public float Level_clockTime;
     public bool allowTimer;
@@ -55,7 +54,7 @@ public class GameManager : MonoBehaviour
         {
             yield return new WaitForSeconds(3);
             isParked = false;
-            TweenScale.Begin(UIController.GetComponent<UIController>().UI_LevelObjective, 1, new Vector3(0, 0, 0)).method = UITweener.Method.BounceOut;
+            TweenScale.Begin(UIController.GetComponent<UIController>().UI_LevelObjective, 1, Vector3.zero).method = UITweener.Method.BounceOut;
 
             // This waits for the one-second shrink tween to finish before hiding the objective.
             yield return new WaitForSeconds(1);

@@ -25,10 +25,6 @@ public class Magnet : MonoBehaviour
             // contacts never add a second SpringJoint.
             if (!magnetOn)
             {
-               
-                ContactPoint magnetPoint = collision.contacts[0];
-
-
                 this.gameObject.AddComponent<SpringJoint>().connectedBody = collision.rigidbody;
 
                 magnetOn = true; 

@@ -23,7 +23,7 @@ public class MainMenuController : MonoBehaviour {
         GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioListener>().enabled = true;
         // A missing key reads as 0, so no button unlocks; a value of 3 enables buttons 0 to 2, and
         // one above LevelsButton.Length enables them all.
-        MaxLevelsUnlocked = (PlayerPrefs.GetInt("LevelsUnlocked"));
+        MaxLevelsUnlocked = PlayerPrefs.GetInt("LevelsUnlocked");
         for (int i = 0; i < MaxLevelsUnlocked && i < LevelsButton.Length; i++)
         {
             LevelsButton[i].GetComponent<Button>().interactable=true;

@@ -189,7 +189,7 @@ public class UIController : MonoBehaviour {
 		UI_InGame.SetActive (false);
 		UI_PauseButton.SetActive(false);
 		UI_LevelCompletePanel.SetActive(true);
-		TweenScale.Begin(UI_LevelCompletePanel, 1f, new Vector3(1f, 1f, 1f)).method = UITweener.Method.BounceIn;
+		TweenScale.Begin(UI_LevelCompletePanel, 1f, Vector3.one).method = UITweener.Method.BounceIn;
 		if(Application.loadedLevel + 1 > PlayerPrefs.GetInt("LevelsUnlocked"))
 		{
 			PlayerPrefs.SetInt("LevelsUnlocked", Application.loadedLevel + 1);
@@ -215,7 +215,7 @@ public class UIController : MonoBehaviour {
 		UI_InGame.SetActive (false);
 		UI_PauseButton.SetActive(false);
 		UI_LevelFailedPanel.SetActive(true);
-		TweenScale.Begin(UI_LevelFailedPanel, 1f, new Vector3(1f, 1f, 1f)).method = UITweener.Method.BounceIn;
+		TweenScale.Begin(UI_LevelFailedPanel, 1f, Vector3.one).method = UITweener.Method.BounceIn;
 		Time.timeScale = 0;
 	    if(!ended)
 		{

@@ -23,6 +23,7 @@ namespace UnityEngine
 		}
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 0 ? this / magnitude : zero;
@@ -274,7 +275,7 @@ namespace UnityEngine
 	{
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = new Vector3(1, 1, 1);
+		public Vector3 localScale = Vector3.one;
 		public Transform parent;
 
 		public Vector3 position
@@ -336,16 +337,10 @@ namespace UnityEngine
 		public float drag;
 	}
 
-	public struct ContactPoint
-	{
-		public Vector3 point;
-	}
-
 	public class Collision
 	{
 		public GameObject gameObject;
 		public Rigidbody rigidbody;
-		public ContactPoint[] contacts;
 	}
 
 	public class Joint : Component
@@ -614,7 +609,7 @@ namespace UnityEngine
 				object value = other;
 				if (message == "OnCollisionEnter")
 				{
-					value = new Collision { gameObject = other.gameObject, rigidbody = other.gameObject.rigidbody, contacts = new[] { new ContactPoint { point = (self.transform.position + other.transform.position) / 2 } } };
+					value = new Collision { gameObject = other.gameObject, rigidbody = other.gameObject.rigidbody };
 				}
 				foreach (MonoBehaviour behaviour in self.gameObject.GetComponents<MonoBehaviour>())
 				{
