@@ -1,5 +1,5 @@
-// One test a job of ../shared/DESIGN.md, played through the example's scenes and commands, then the
-// rules the jobs rest on.
+// One test for each thing the player does, played through the example's scenes and commands, then
+// the rules those rest on.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
